@@ -1,0 +1,16 @@
+using UnityEngine;
+
+/// <summary>
+/// No behaviour of its own; Start and Update are empty.
+/// </summary>
+public class KillerBeam : MonoBehaviour {
+	
+    void Start () {
+        
+    }
+    
+    void Update () {
+        
+    }
+
+}

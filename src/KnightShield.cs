@@ -1,0 +1,15 @@
+using UnityEngine;
+
+/// <summary>
+/// No behaviour of its own; Start and Update are empty.
+/// </summary>
+public class KnightShield : MonoBehaviour {
+	
+	void Start () {
+        
+	}
+	
+	void Update () {
+        
+	}
+}
