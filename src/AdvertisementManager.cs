@@ -161,7 +161,8 @@ public class AdvertisementManager : MonoBehaviour {
 			dialogResponce(true);
 		}
 		else if(currPayMethod == 1){
-			payWithCurrency ();
+			if(currentPayMethod == TYPE_SP) payWithCurrency ();
+			else payWithGold ();
 		}
 	}
 
@@ -265,8 +266,23 @@ public class AdvertisementManager : MonoBehaviour {
 		adPopupCanvas.enabled = false;
 	}
 
+	/// <summary>
+	/// Too little gold pays nothing; otherwise charges goldCost once, as payWithCurrency does.
+	/// </summary>
 	public void payWithGold(){
 
+		if(GoldManager.Instance.getGold() < goldCost || paymentDone){
+			return;
+		}
+
+		paymentDone = true;
+
+		GoldManager.Instance.spendGold(goldCost);
+		setGoldLabel ();
+
+		SoundEffects.Instance.PlayItemBuy();
+
+		Invoke("adCallbackSucces", 0.7f);
 	}
 
 	/// <summary>

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class Power : MonoBehaviour {
+public class Power : Spell {
 
     private Animator anim;
     public float disappearTime = 3.0f;
@@ -36,7 +36,7 @@ public class Power : MonoBehaviour {
         GetComponent<Rigidbody2D>().gravityScale = 0;
     }
 
-    public void afterHit() {
+    public override void afterHit() {
         GetComponent<BoxCollider2D>().enabled = false;
         Delete();
     }

@@ -1,0 +1,97 @@
+// The start: plays the engine's part. It builds the scenes (Scenes.cs), runs the loop and hands
+// the player's input to the game, one verb a line on standard input:
+//   wait N                      let N seconds pass
+//   tap Y                       tap the screen at height Y (pixels, 1080 high)
+//   key Escape                  press a key (Escape is the back button)
+//   [Object/]Component.method [arg]   press a UI button bound to that method
+//   event Object method [arg]   an animation event on the object
+//   trigger A B | exit A B | collide A B   a physics contact between two objects
+//   set Class.field value       a static game setting (e.g. the character selection)
+//   show Object                 print where the object is and what it does
+// It prints what the game logs and what the player would see change.
+using System;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using EngineStandIn;
+using UnityEngine;
+
+public static class Program {
+
+	public static void Main() {
+		CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
+		Host.output = line => Console.WriteLine("[" + Time.time.ToString("0.00", CultureInfo.InvariantCulture) + "] " + line);
+		Scenes.register();
+		Host.loadScene("MenuScene");
+		Host.step();
+		string line;
+		while ((line = Console.ReadLine()) != null) {
+			line = line.Trim();
+			if (line == "" || line.StartsWith("#")) continue;
+			Console.WriteLine("> " + line);
+			try { play(line.Split(' ', StringSplitOptions.RemoveEmptyEntries)); }
+			catch (Exception e) { Console.WriteLine("  cannot: " + (e.InnerException ?? e).Message); }
+		}
+	}
+
+	static void play(string[] w) {
+		switch (w[0]) {
+			case "wait": Host.wait(float.Parse(w[1], CultureInfo.InvariantCulture)); return;
+			case "tap": Host.tap(float.Parse(w[1], CultureInfo.InvariantCulture)); break;
+			case "key": Host.press((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); break;
+			case "event": named(w[1]).SendMessage(w[2], w.Length > 3 ? w[3] : null); break;
+			case "trigger": contact(w, "OnTriggerEnter2D"); break;
+			case "exit": contact(w, "OnTriggerExit2D"); break;
+			case "collide": contact(w, "OnCollisionEnter2D"); break;
+			case "set": set(w[1], w[2]); break;
+			case "show": show(named(w[1])); return;
+			default: press(w); break;
+		}
+		Host.step();
+	}
+
+	static GameObject named(string name) {
+		return GameObject.Find(name) ?? throw new Exception("no active object " + name);
+	}
+
+	static void contact(string[] w, string message) {
+		if (!Host.contact(named(w[1]), named(w[2]), message)) Console.WriteLine("  no contact: a collider is off");
+	}
+
+	static Type gameType(string name) {
+		return typeof(Hero).Assembly.GetType(name) ?? throw new Exception("no class " + name);
+	}
+
+	static object parse(string text, Type type) {
+		if (type.IsEnum) return Enum.Parse(type, text);
+		return Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
+	}
+
+	/// <summary>A UI event: the method on the first active object holding the component (or on the named one).</summary>
+	static void press(string[] w) {
+		string[] target = w[0].Split('/');
+		string[] call = target.Last().Split('.');
+		Type type = gameType(call[0]);
+		Component c = (target.Length > 1 ? new[] { named(target[0]) } : Host.sceneObjects().Where(g => g.activeInHierarchy))
+			.Select(g => g.GetComponent(type)).FirstOrDefault(x => x != null) ?? throw new Exception("no active " + call[0]);
+		MethodInfo m = type.GetMethod(call[1]) ?? throw new Exception("no method " + w[0]);
+		object[] args = m.GetParameters().Select((p, i) => parse(w[i + 1], p.ParameterType)).ToArray();
+		object result = m.Invoke(c, args);
+		if (result is System.Collections.IEnumerator routine) ((MonoBehaviour)c).StartCoroutine(routine);
+	}
+
+	static void set(string path, string value) {
+		string[] p = path.Split('.');
+		FieldInfo f = gameType(p[0]).GetField(p[1]) ?? throw new Exception("no field " + path);
+		object v = f.FieldType == typeof(int) && !int.TryParse(value, out _) ? gameType(p[0]).GetField(value).GetValue(null) : parse(value, f.FieldType);
+		f.SetValue(null, v);
+		Console.WriteLine("  " + path + " = " + v);
+	}
+
+	static void show(GameObject g) {
+		var body = g.GetComponent<Rigidbody2D>();
+		var anim = g.GetComponent<Animator>();
+		Console.WriteLine("  " + g.name + " at " + g.transform.position + (body ? " moving " + body.velocity : "")
+			+ (anim ? " playing " + anim.state : "") + (g.activeInHierarchy ? "" : " (hidden)"));
+	}
+}

@@ -1,0 +1,2 @@
+public class BossBigCrow : SummonBoss {
+}

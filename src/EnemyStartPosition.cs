@@ -1,0 +1,5 @@
+using UnityEngine;
+
+// Marks where an enemy starts; MovementWavy reads its transform.
+public class EnemyStartPosition : MonoBehaviour {
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class IngameShop : MonoBehaviour {
+
+	public bool isShopOpen;
+}

@@ -1,0 +1,99 @@
+// Stand-in for the engine's 2D physics: bodies that move by their velocity with forces and
+// gravity, box and circle colliders, and Linecast against boxes on the mask's layers. Contacts
+// are not detected here: the host delivers them (EngineStandIn.Host.contact).
+using System;
+using System.Linq;
+using EngineStandIn;
+
+namespace UnityEngine {
+
+	public class Rigidbody2D : Component {
+		public Vector2 velocity;
+		public bool isKinematic;
+		public float gravityScale = 1f;
+		public float mass = 1f;
+		public bool freezeRotation;
+		Vector2 force;
+
+		public Vector2 position {
+			get { return transform.position; }
+			set { transform.position = new Vector3(value.x, value.y, transform.position.z); }
+		}
+
+		/// <summary>The force acts over the next physics step.</summary>
+		public void AddForce(Vector2 f) { force += f; }
+
+		internal void simulate(float dt) {
+			if (isKinematic) { force = Vector2.zero; return; }
+			velocity += (force / mass + new Vector2(0, -9.81f * gravityScale)) * dt;
+			force = Vector2.zero;
+			Vector3 p = transform.position;
+			transform.position = new Vector3(p.x + velocity.x * dt, p.y + velocity.y * dt, p.z);
+		}
+	}
+
+	public class Collider2D : Behaviour { }
+
+	public class BoxCollider2D : Collider2D {
+		public Vector2 offset;
+		public Vector2 size = new Vector2(1, 1);
+	}
+
+	public class CircleCollider2D : Collider2D {
+		public Vector2 offset;
+		public float radius = 0.5f;
+	}
+
+	public class Collision2D {
+		public Collision2D(GameObject other) { gameObject = other; }
+		public GameObject gameObject { get; }
+	}
+
+	public struct RaycastHit2D {
+		public Collider2D collider;
+		public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
+	}
+
+	public static class LayerMask {
+		/// <summary>The engine's built-in layers and the game's Terrain layer; -1 for an unknown name.</summary>
+		public static int NameToLayer(string layerName) {
+			switch (layerName) {
+				case "Default": return 0;
+				case "UI": return 5;
+				case "Terrain": return 8;
+				default: return -1;
+			}
+		}
+	}
+
+	public static class Physics2D {
+		/// <summary>The first active, enabled box on the mask's layers that the segment crosses.</summary>
+		public static RaycastHit2D Linecast(Vector2 start, Vector2 end, int layerMask) {
+			foreach (GameObject g in Host.sceneObjects().Where(o => o.activeInHierarchy && (layerMask & (1 << o.layer)) != 0)) {
+				foreach (BoxCollider2D box in g.components.OfType<BoxCollider2D>().Where(b => b.enabled)) {
+					if (crosses(box, start, end)) return new RaycastHit2D { collider = box };
+				}
+			}
+			return new RaycastHit2D();
+		}
+
+		static bool crosses(BoxCollider2D box, Vector2 a, Vector2 b) {
+			Vector3 s = box.transform.localScale;
+			Vector2 c = (Vector2)box.transform.position + new Vector2(box.offset.x * s.x, box.offset.y * s.y);
+			Vector2 h = new Vector2(Math.Abs(box.size.x * s.x) / 2, Math.Abs(box.size.y * s.y) / 2);
+			float t0 = 0, t1 = 1;
+			float[] from = { a.x, a.y }, d = { b.x - a.x, b.y - a.y }, lo = { c.x - h.x, c.y - h.y }, hi = { c.x + h.x, c.y + h.y };
+			for (int i = 0; i < 2; i++) {
+				if (Math.Abs(d[i]) < 1e-7f) {
+					if (from[i] < lo[i] || from[i] > hi[i]) return false;
+					continue;
+				}
+				float e = (lo[i] - from[i]) / d[i], f = (hi[i] - from[i]) / d[i];
+				t0 = Math.Max(t0, Math.Min(e, f));
+				t1 = Math.Min(t1, Math.Max(e, f));
+				if (t0 > t1) return false;
+			}
+			return true;
+		}
+	}
+}
