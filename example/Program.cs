@@ -7,6 +7,7 @@
 //   event Object method [arg]   an animation event on the object
 //   trigger A B | exit A B | collide A B   a physics contact between two objects
 //   set Class.field value       a static game setting (e.g. the character selection)
+//   load Scene                  the engine loads a scene (MenuScene, Level)
 //   show Object                 print where the object is and what it does
 // It prints what the game logs and what the player would see change.
 using System;
@@ -21,6 +22,7 @@ public static class Program {
 	public static void Main() {
 		CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
 		Host.output = line => Console.WriteLine("[" + Time.time.ToString("0.00", CultureInfo.InvariantCulture) + "] " + line);
+		UnityEngine.Random.InitState(7);
 		Scenes.register();
 		Host.loadScene("MenuScene");
 		Host.step();
@@ -44,6 +46,7 @@ public static class Program {
 			case "exit": contact(w, "OnTriggerExit2D"); break;
 			case "collide": contact(w, "OnCollisionEnter2D"); break;
 			case "set": set(w[1], w[2]); break;
+			case "load": Host.loadScene(w[1]); break;
 			case "show": show(named(w[1])); return;
 			default: press(w); break;
 		}

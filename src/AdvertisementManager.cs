@@ -364,6 +364,8 @@ public class AdvertisementManager : MonoBehaviour {
 	//This is the method that is called when the ad is finished succesfully. Rewards cane be given safely here
 	public void adCallbackSucces(){
 		Utils.DebugLog("ALEX REWARD FROM VIDEO");
+		// A paid revive ends the countdown too, as dialogResponce does for the video.
+		CancelInvoke("decreaseTime");
 
 		if(currentPopupType == TYPE_REVIVE){
 

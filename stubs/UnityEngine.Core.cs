@@ -41,6 +41,7 @@ namespace UnityEngine {
 				if (pair.Key is Component c && !(c is Transform)) ((Component)pair.Value).copyFields(c, map);
 			}
 			Host.enterScene(clone);
+			Host.later(() => { if (clone.activeInHierarchy) Host.notice(clone, "appears"); });
 			return (T)map[original];
 		}
 	}
