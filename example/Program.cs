@@ -8,7 +8,7 @@
 //   trigger A B | exit A B | collide A B   a physics contact between two objects
 //   set Class.field value       a static game setting (e.g. the character selection)
 //   load Scene                  the engine loads a scene (MenuScene, Level)
-//   show Object                 print where the object is and what it does
+//   show Object | Class.field   print where the object is and what it does, or a static value
 // It prints what the game logs and what the player would see change.
 using System;
 using System.Globalization;
@@ -47,7 +47,10 @@ public static class Program {
 			case "collide": contact(w, "OnCollisionEnter2D"); break;
 			case "set": set(w[1], w[2]); break;
 			case "load": Host.loadScene(w[1]); break;
-			case "show": show(named(w[1])); return;
+			case "show":
+				if (w[1].Contains('.')) Console.WriteLine("  " + w[1] + " = " + staticField(w[1]).GetValue(null));
+				else show(named(w[1]));
+				return;
 			default: press(w); break;
 		}
 		Host.step();
@@ -83,10 +86,14 @@ public static class Program {
 		if (result is System.Collections.IEnumerator routine) ((MonoBehaviour)c).StartCoroutine(routine);
 	}
 
-	static void set(string path, string value) {
+	static FieldInfo staticField(string path) {
 		string[] p = path.Split('.');
-		FieldInfo f = gameType(p[0]).GetField(p[1]) ?? throw new Exception("no field " + path);
-		object v = f.FieldType == typeof(int) && !int.TryParse(value, out _) ? gameType(p[0]).GetField(value).GetValue(null) : parse(value, f.FieldType);
+		return gameType(p[0]).GetField(p[1]) ?? throw new Exception("no field " + path);
+	}
+
+	static void set(string path, string value) {
+		FieldInfo f = staticField(path);
+		object v = f.FieldType == typeof(int) && !int.TryParse(value, out _) ? f.DeclaringType.GetField(value).GetValue(null) : parse(value, f.FieldType);
 		f.SetValue(null, v);
 		Console.WriteLine("  " + path + " = " + v);
 	}

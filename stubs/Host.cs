@@ -197,6 +197,8 @@ namespace EngineStandIn {
 					stopCoroutines(b);
 				}
 			}
+			// A body taken out of the world keeps no force for its next use.
+			if (!activating) g.GetComponent<Rigidbody2D>()?.dropForces();
 			foreach (Transform child in g.transform) walk(child.gameObject, activating);
 		}
 

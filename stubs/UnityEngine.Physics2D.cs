@@ -1,7 +1,9 @@
 // Stand-in for the engine's 2D physics: bodies that move by their velocity with forces and
-// gravity, box and circle colliders, and Linecast against boxes on the mask's layers. Contacts
-// are not detected here: the host delivers them (EngineStandIn.Host.contact).
+// gravity and come to rest on the ground (boxes on the Terrain layer), box and circle colliders,
+// and Linecast against boxes on the mask's layers. Other contacts are not detected here: the
+// host delivers them (EngineStandIn.Host.contact).
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using EngineStandIn;
 
@@ -29,7 +31,25 @@ namespace UnityEngine {
 			force = Vector2.zero;
 			Vector3 p = transform.position;
 			transform.position = new Vector3(p.x + velocity.x * dt, p.y + velocity.y * dt, p.z);
+			if (velocity.y <= 0) land();
 		}
+
+		/// <summary>A falling body whose box sinks into the ground (a box on the Terrain layer) comes to rest on it.</summary>
+		void land() {
+			BoxCollider2D mine = gameObject.components.OfType<BoxCollider2D>().FirstOrDefault(b => b.enabled);
+			if (mine == null) return;
+			var (c, h) = Physics2D.bounds(mine);
+			foreach (BoxCollider2D ground in Physics2D.boxes(1 << LayerMask.NameToLayer("Terrain"))) {
+				var (gc, gh) = Physics2D.bounds(ground);
+				float top = gc.y + gh.y;
+				if (ground.gameObject == gameObject || Math.Abs(c.x - gc.x) >= h.x + gh.x || c.y - h.y >= top || c.y + h.y <= gc.y - gh.y) continue;
+				position = new Vector2(position.x, position.y + top - (c.y - h.y));
+				velocity.y = 0;
+				return;
+			}
+		}
+
+		internal void dropForces() { force = Vector2.zero; }
 	}
 
 	public class Collider2D : Behaviour { }
@@ -69,18 +89,24 @@ namespace UnityEngine {
 	public static class Physics2D {
 		/// <summary>The first active, enabled box on the mask's layers that the segment crosses.</summary>
 		public static RaycastHit2D Linecast(Vector2 start, Vector2 end, int layerMask) {
-			foreach (GameObject g in Host.sceneObjects().Where(o => o.activeInHierarchy && (layerMask & (1 << o.layer)) != 0)) {
-				foreach (BoxCollider2D box in g.components.OfType<BoxCollider2D>().Where(b => b.enabled)) {
-					if (crosses(box, start, end)) return new RaycastHit2D { collider = box };
-				}
-			}
-			return new RaycastHit2D();
+			return new RaycastHit2D { collider = boxes(layerMask).FirstOrDefault(box => crosses(box, start, end)) };
+		}
+
+		/// <summary>The active, enabled boxes on the mask's layers.</summary>
+		internal static IEnumerable<BoxCollider2D> boxes(int layerMask) {
+			return Host.sceneObjects().Where(o => o.activeInHierarchy && (layerMask & (1 << o.layer)) != 0)
+				.SelectMany(o => o.components.OfType<BoxCollider2D>()).Where(b => b.enabled);
+		}
+
+		/// <summary>A box's centre and half size in the world.</summary>
+		internal static (Vector2, Vector2) bounds(BoxCollider2D box) {
+			Vector3 s = box.transform.localScale;
+			return ((Vector2)box.transform.position + new Vector2(box.offset.x * s.x, box.offset.y * s.y),
+				new Vector2(Math.Abs(box.size.x * s.x) / 2, Math.Abs(box.size.y * s.y) / 2));
 		}
 
 		static bool crosses(BoxCollider2D box, Vector2 a, Vector2 b) {
-			Vector3 s = box.transform.localScale;
-			Vector2 c = (Vector2)box.transform.position + new Vector2(box.offset.x * s.x, box.offset.y * s.y);
-			Vector2 h = new Vector2(Math.Abs(box.size.x * s.x) / 2, Math.Abs(box.size.y * s.y) / 2);
+			var (c, h) = bounds(box);
 			float t0 = 0, t1 = 1;
 			float[] from = { a.x, a.y }, d = { b.x - a.x, b.y - a.y }, lo = { c.x - h.x, c.y - h.y }, hi = { c.x + h.x, c.y + h.y };
 			for (int i = 0; i < 2; i++) {

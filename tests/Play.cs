@@ -16,6 +16,8 @@ public abstract class Play {
 		LocalPlatform.progress.Clear();
 		LocalPlatform.scores.Clear();
 		Time.timeScale = 1;
+		PauseManager.isGamePaused = false;
+		EnemyCreator.EnemiesKilled = 0;
 		UnityEngine.Random.InitState(1);
 		WarcherGame.currentLevel = WarcherGame.LEVEL_1;
 		WarcherGame.currentMode = WarcherGame.STORY_MODE;
