@@ -58,7 +58,7 @@ namespace EngineStandIn {
 
 		/// <summary>Makes an object and its children an asset (a prefab): outside the scene, only its clones live.</summary>
 		public static GameObject asset(GameObject root) {
-			foreach (Transform t in root.GetComponentsInChildrenAll()) {
+			foreach (Transform t in root.subtree()) {
 				t.gameObject.inScene = false;
 				objects.Remove(t.gameObject);
 				behaviours.RemoveAll(b => b.gameObject == t.gameObject);
@@ -161,7 +161,7 @@ namespace EngineStandIn {
 		}
 
 		internal static void enterScene(GameObject root) {
-			foreach (Transform t in root.GetComponentsInChildrenAll()) behaviours.AddRange(t.gameObject.components.OfType<MonoBehaviour>());
+			foreach (Transform t in root.subtree()) behaviours.AddRange(t.gameObject.components.OfType<MonoBehaviour>());
 			if (!loading && root.activeInHierarchy) walk(root, true);
 		}
 
@@ -310,9 +310,9 @@ namespace EngineStandIn {
 
 	static class Hierarchy {
 		/// <summary>The object's transform and all below it, active or not.</summary>
-		internal static List<Transform> GetComponentsInChildrenAll(this GameObject g) {
+		internal static List<Transform> subtree(this GameObject g) {
 			var all = new List<Transform> { g.transform };
-			foreach (Transform c in g.transform) all.AddRange(c.gameObject.GetComponentsInChildrenAll());
+			foreach (Transform c in g.transform) all.AddRange(c.gameObject.subtree());
 			return all;
 		}
 	}

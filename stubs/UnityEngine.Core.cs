@@ -56,7 +56,6 @@ namespace UnityEngine {
 		public string tag = "Untagged";
 		public int layer;
 
-		public GameObject() : this("New Game Object") { }
 		/// <summary>A new object goes into the scene; typeof(RectTransform) among the types makes it a UI object.</summary>
 		public GameObject(string name, params Type[] componentTypes) {
 			this.name = name;
@@ -223,7 +222,6 @@ namespace UnityEngine {
 				position = world;
 			}
 		}
-		public void SetParent(Transform p) { parent = p; }
 
 		public Vector3 position {
 			get {

@@ -13,7 +13,6 @@ namespace UnityEngine {
 		public Vector2 velocity;
 		public bool isKinematic;
 		public float gravityScale = 1f;
-		public float mass = 1f;
 		public bool freezeRotation;
 		Vector2 force;
 
@@ -27,7 +26,7 @@ namespace UnityEngine {
 
 		internal void simulate(float dt) {
 			if (isKinematic) { force = Vector2.zero; return; }
-			velocity += (force / mass + new Vector2(0, -9.81f * gravityScale)) * dt;
+			velocity += (force + new Vector2(0, -9.81f * gravityScale)) * dt;
 			force = Vector2.zero;
 			Vector3 p = transform.position;
 			transform.position = new Vector3(p.x + velocity.x * dt, p.y + velocity.y * dt, p.z);
@@ -59,10 +58,7 @@ namespace UnityEngine {
 		public Vector2 size = new Vector2(1, 1);
 	}
 
-	public class CircleCollider2D : Collider2D {
-		public Vector2 offset;
-		public float radius = 0.5f;
-	}
+	public class CircleCollider2D : Collider2D { }
 
 	public class Collision2D {
 		public Collision2D(GameObject other) { gameObject = other; }

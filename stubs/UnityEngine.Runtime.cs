@@ -72,8 +72,6 @@ namespace UnityEngine {
 		public static int GetInt(string key, int defaultValue = 0) { return store().TryGetValue(key, out string v) && int.TryParse(v, out int i) ? i : defaultValue; }
 		public static void SetInt(string key, int value) { set(key, value.ToString()); }
 		public static string GetString(string key, string defaultValue = "") { return store().TryGetValue(key, out string v) ? v : defaultValue; }
-		public static void SetString(string key, string value) { set(key, value); }
-		public static bool HasKey(string key) { return store().ContainsKey(key); }
 		public static void DeleteAll() { store().Clear(); File.Delete(path); }
 	}
 

@@ -7,6 +7,11 @@ public class MenuTests : Play {
 
 	static UIManagerScript menu { get { return find<UIManagerScript>("UIManager"); } }
 
+	static void back() {
+		Host.press(KeyCode.Escape);
+		Host.step();
+	}
+
 	[Fact]
 	public void theIntroLeadsToAModeAndItsLevel() {
 		WarcherGame.showAnimIntro = true;
@@ -23,8 +28,7 @@ public class MenuTests : Play {
 
 		menu.ShowChooseButtons();
 		Assert.True(menu.ChooseModeButtons.enabled);
-		Host.press(KeyCode.Escape);
-		Host.step();
+		back();
 		Assert.True(menu.StartButtons.enabled);
 		menu.ShowChooseButtons();
 		menu.StartGame(2);
@@ -42,20 +46,16 @@ public class MenuTests : Play {
 		UIManagerScript ui = menu;
 		ui.ShowChooseButtons();
 		ui.ShowSettings();
-		Host.press(KeyCode.Escape);
-		Host.step();
+		back();
 		Assert.False(ui.SettingsCanvas.enabled);
 		Assert.True(ui.ChooseModeButtons.enabled);
-		Host.press(KeyCode.Escape);
-		Host.step();
+		back();
 		ui.ShowVaultButtons();
-		Host.press(KeyCode.Escape);
-		Host.step();
+		back();
 		Assert.True(ui.StartButtons.enabled);
 		Assert.False(ui.VaultButtons.enabled);
 		Assert.False(ui.LeaveMenu.enabled);
-		Host.press(KeyCode.Escape);
-		Host.step();
+		back();
 		Assert.True(ui.LeaveMenu.enabled);
 		ui.AskToLeave(0);
 		Assert.False(ui.LeaveMenu.enabled);
