@@ -3,12 +3,15 @@
 //   wait N                      let N seconds pass
 //   tap Y                       tap the screen at height Y (pixels, 1080 high)
 //   key Escape                  press a key (Escape is the back button)
-//   [Object/]Component.method [arg]   press a UI button bound to that method
+//   [Object/]Component.method [args]  press a UI button bound to that method, and print what it returns;
+//                               a vector argument is written x,y or x,y,z
 //   event Object method [arg]   an animation event on the object
 //   trigger A B | exit A B | collide A B   a physics contact between two objects
 //   set Class.field value       a static game setting (e.g. the character selection)
+//   set [Object/]Component.member value   a field or property of a component in the scene
+//   enable Object               switch on a hidden object, as the engine spawns it
 //   load Scene                  the engine loads a scene (MenuScene, Level)
-//   show Object | Class.field   print where the object is and what it does, or a static value
+//   show Object | [Object/]Class.member   print where the object is and what it does, or a value
 // It prints what the game logs and what the player would see change.
 using System;
 using System.Globalization;
@@ -47,9 +50,10 @@ public static class Program {
 			case "collide": contact(w, "OnCollisionEnter2D"); break;
 			case "set": set(w[1], w[2]); break;
 			case "load": Host.loadScene(w[1]); break;
+			case "enable": inScene(w[1]).SetActive(true); break;
 			case "show":
-				if (w[1].Contains('.')) Console.WriteLine("  " + w[1] + " = " + staticField(w[1]).GetValue(null));
-				else show(named(w[1]));
+				if (w[1].Contains('.')) Console.WriteLine("  " + w[1] + " = " + member(w[1]).get());
+				else show(inScene(w[1]));
 				return;
 			default: press(w); break;
 		}
@@ -60,41 +64,62 @@ public static class Program {
 		return GameObject.Find(name) ?? throw new Exception("no active object " + name);
 	}
 
+	static GameObject inScene(string name) {
+		return Host.sceneObjects().FirstOrDefault(g => g.name == name) ?? throw new Exception("no object " + name);
+	}
+
 	static void contact(string[] w, string message) {
 		if (!Host.contact(named(w[1]), named(w[2]), message)) Console.WriteLine("  no contact: a collider is off");
 	}
 
 	static Type gameType(string name) {
-		return typeof(Hero).Assembly.GetType(name) ?? throw new Exception("no class " + name);
+		return typeof(Hero).Assembly.GetType(name) ?? typeof(GameObject).Assembly.GetType("UnityEngine." + name)
+			?? typeof(GameObject).Assembly.GetType("UnityEngine.UI." + name) ?? throw new Exception("no class " + name);
 	}
 
 	static object parse(string text, Type type) {
 		if (type.IsEnum) return Enum.Parse(type, text);
+		if (type == typeof(Vector3) || type == typeof(Vector2)) {
+			float[] n = text.Split(',').Select(x => float.Parse(x, CultureInfo.InvariantCulture)).ToArray();
+			Vector3 v = new Vector3(n[0], n[1], n.Length > 2 ? n[2] : 0);
+			return type == typeof(Vector2) ? (object)(Vector2)v : v;
+		}
 		return Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
 	}
 
 	/// <summary>A UI event: the method on the first active object holding the component (or on the named one).</summary>
 	static void press(string[] w) {
-		string[] target = w[0].Split('/');
-		string[] call = target.Last().Split('.');
-		Type type = gameType(call[0]);
-		Component c = (target.Length > 1 ? new[] { named(target[0]) } : Host.sceneObjects().Where(g => g.activeInHierarchy))
-			.Select(g => g.GetComponent(type)).FirstOrDefault(x => x != null) ?? throw new Exception("no active " + call[0]);
-		MethodInfo m = type.GetMethod(call[1]) ?? throw new Exception("no method " + w[0]);
+		string[] call = w[0].Split('/').Last().Split('.');
+		Component c = component(w[0], gameType(call[0]));
+		MethodInfo m = c.GetType().GetMethod(call[1]) ?? throw new Exception("no method " + w[0]);
 		object[] args = m.GetParameters().Select((p, i) => parse(w[i + 1], p.ParameterType)).ToArray();
 		object result = m.Invoke(c, args);
 		if (result is System.Collections.IEnumerator routine) ((MonoBehaviour)c).StartCoroutine(routine);
+		else if (m.ReturnType != typeof(void)) Console.WriteLine("  " + w[0] + " returns " + result);
 	}
 
-	static FieldInfo staticField(string path) {
-		string[] p = path.Split('.');
-		return gameType(p[0]).GetField(p[1]) ?? throw new Exception("no field " + path);
+	/// <summary>The component of the type on the named object, or on the first active object holding one.</summary>
+	static Component component(string path, Type type) {
+		string[] target = path.Split('/');
+		return (target.Length > 1 ? new[] { named(target[0]) } : Host.sceneObjects().Where(g => g.activeInHierarchy))
+			.Select(g => g.GetComponent(type)).FirstOrDefault(x => x != null) ?? throw new Exception("no active " + type.Name);
+	}
+
+	/// <summary>A static field of a class, or a field or property of a component in the scene: its class, its type, how to read and write it.</summary>
+	static (Type of, Type type, Func<object> get, Action<object> set) member(string path) {
+		string[] p = path.Split('/').Last().Split('.');
+		Type of = gameType(p[0]);
+		FieldInfo f = of.GetField(p[1]);
+		PropertyInfo prop = f == null ? of.GetProperty(p[1]) ?? throw new Exception("no field " + path) : null;
+		object owner = f != null && f.IsStatic ? null : component(path, of);
+		return f != null ? (of, f.FieldType, () => f.GetValue(owner), v => f.SetValue(owner, v))
+			: (of, prop.PropertyType, () => prop.GetValue(owner), v => prop.SetValue(owner, v));
 	}
 
 	static void set(string path, string value) {
-		FieldInfo f = staticField(path);
-		object v = f.FieldType == typeof(int) && !int.TryParse(value, out _) ? f.DeclaringType.GetField(value).GetValue(null) : parse(value, f.FieldType);
-		f.SetValue(null, v);
+		var m = member(path);
+		object v = m.type == typeof(int) && !int.TryParse(value, out _) ? m.of.GetField(value).GetValue(null) : parse(value, m.type);
+		m.set(v);
 		Console.WriteLine("  " + path + " = " + v);
 	}
 

@@ -171,6 +171,7 @@ namespace EngineStandIn {
 
 		internal static void enabledChanged(Behaviour c) {
 			if (c is Canvas || c is UnityEngine.UI.Graphic) notice(c, c.enabled ? "shown" : "hidden");
+			if (c is Animator) notice(c, c.enabled ? "animator on" : "animator off");
 			if (!(c is MonoBehaviour b) || !b.gameObject.activeInHierarchy || !behaviours.Contains(b)) return;
 			if (c.enabled) enable(b); else disable(b);
 		}
