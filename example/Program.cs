@@ -90,8 +90,9 @@ public static class Program {
 	/// <summary>A UI event: the method on the first active object holding the component (or on the named one).</summary>
 	static void press(string[] w) {
 		string[] call = w[0].Split('/').Last().Split('.');
-		Component c = component(w[0], gameType(call[0]));
-		MethodInfo m = c.GetType().GetMethod(call[1]) ?? throw new Exception("no method " + w[0]);
+		Type type = gameType(call[0]);
+		Component c = component(w[0], type);
+		MethodInfo m = type.GetMethod(call[1]) ?? throw new Exception("no method " + w[0]);
 		object[] args = m.GetParameters().Select((p, i) => parse(w[i + 1], p.ParameterType)).ToArray();
 		object result = m.Invoke(c, args);
 		if (result is System.Collections.IEnumerator routine) ((MonoBehaviour)c).StartCoroutine(routine);
