@@ -71,6 +71,7 @@ namespace EngineStandIn {
 		/// <summary>Runs one frame of dt real seconds; the game clock moves by dt * Time.timeScale.</summary>
 		public static void step(float dt = 1f / 60f) {
 			frameCount++;
+			Time.realtimeSinceStartup += dt;
 			float scaled = dt * Time.timeScale, frameTime = Time.time + scaled;
 			runStarts();
 			fixedAccumulator += scaled;
@@ -158,6 +159,17 @@ namespace EngineStandIn {
 			}
 			c.gameObject.components.Remove(c);
 			c.destroyed = true;
+		}
+
+		/// <summary>Destroys an object and its children: OnDisable, OnDestroy, then gone from the scene.</summary>
+		internal static void destroy(GameObject g) {
+			if (g.activeInHierarchy) walk(g, false);
+			foreach (Transform t in g.subtree()) {
+				foreach (MonoBehaviour b in t.gameObject.components.OfType<MonoBehaviour>().Where(b => b.awoken)) run(b, "OnDestroy");
+				foreach (Component c in t.gameObject.components) { c.destroyed = true; if (c is MonoBehaviour b) behaviours.Remove(b); }
+				t.gameObject.destroyed = true;
+				objects.Remove(t.gameObject);
+			}
 		}
 
 		internal static void enterScene(GameObject root) {
@@ -295,6 +307,7 @@ namespace EngineStandIn {
 			co.endOfFrame = y is WaitForEndOfFrame;
 			if (co.endOfFrame) co.readyFrame = frameCount;
 			co.resumeAt = y is WaitForSeconds w ? Time.time + w.seconds : 0;
+			co.resumeAtRealtime = y is WaitForSecondsRealtime r ? Time.realtimeSinceStartup + r.seconds : 0;
 			co.waitFor = y as Coroutine;
 		}
 
@@ -302,7 +315,7 @@ namespace EngineStandIn {
 			foreach (Coroutine co in coroutines.ToList()) {
 				if (co.done || co.endOfFrame != endOfFrame || co.readyFrame > frameCount) continue;
 				if (co.owner.destroyed || !co.owner.gameObject.activeInHierarchy) { co.done = true; continue; }
-				if (Time.time + 1e-5f < co.resumeAt || (co.waitFor != null && !co.waitFor.done)) continue;
+				if (Time.time + 1e-5f < co.resumeAt || Time.realtimeSinceStartup + 1e-5f < co.resumeAtRealtime || (co.waitFor != null && !co.waitFor.done)) continue;
 				advance(co);
 			}
 			coroutines.RemoveAll(c => c.done);

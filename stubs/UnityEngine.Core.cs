@@ -44,6 +44,9 @@ namespace UnityEngine {
 			Host.later(() => { if (clone.activeInHierarchy) Host.notice(clone, "appears"); });
 			return (T)map[original];
 		}
+
+		/// <summary>Takes a GameObject and its children out of the scene.</summary>
+		public static void Destroy(Object obj) { Host.destroy((GameObject)obj); }
 	}
 
 	public class ScriptableObject : Object { }
@@ -184,7 +187,7 @@ namespace UnityEngine {
 		internal IEnumerator routine;
 		internal MonoBehaviour owner;
 		internal Coroutine waitFor;
-		internal float resumeAt;
+		internal float resumeAt, resumeAtRealtime;
 		internal int readyFrame;
 		internal bool endOfFrame;
 		internal bool done;

@@ -15,6 +15,8 @@ namespace UnityEngine {
 		public static float time { get; internal set; }
 		public static float deltaTime { get; internal set; }
 		public static float timeSinceLevelLoad { get; internal set; }
+		/// <summary>Real seconds since the start, whatever timeScale is.</summary>
+		public static float realtimeSinceStartup { get; internal set; }
 		public static float fixedDeltaTime = 0.02f;
 		public static float timeScale = 1f;
 	}
@@ -85,6 +87,11 @@ namespace UnityEngine {
 	public class WaitForSeconds : YieldInstruction {
 		internal readonly float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
+	}
+	/// <summary>Waits real seconds, so it also ends while timeScale is 0.</summary>
+	public class WaitForSecondsRealtime : YieldInstruction {
+		internal readonly float seconds;
+		public WaitForSecondsRealtime(float time) { seconds = time; }
 	}
 	public class WaitForEndOfFrame : YieldInstruction { }
 	public class AsyncOperation : YieldInstruction {

@@ -17,6 +17,7 @@ namespace UnityEngine.SocialPlatforms {
 	public interface IAchievement {
 		string id { get; }
 		double percentCompleted { get; }
+		bool completed { get; }
 	}
 
 	public interface ISocialPlatform {
@@ -55,6 +56,7 @@ namespace UnityEngine.SocialPlatforms.Impl {
 	public class ReportedAchievement : IAchievement {
 		public string id { get; set; }
 		public double percentCompleted { get; set; }
+		public bool completed { get { return percentCompleted >= 100; } }
 	}
 
 	public class LocalPlatform : ISocialPlatform {
