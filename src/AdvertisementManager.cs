@@ -130,10 +130,10 @@ public class AdvertisementManager : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Runs every physics step, keeping the ad button tied to video availability and the cursor on
-	/// the chosen pay method.
+	/// Runs every frame, also while the ad option holds the game clock at 0, keeping the ad button
+	/// tied to video availability and the cursor on the chosen pay method.
 	/// </summary>
-	void FixedUpdate () {
+	void Update () {
 
 		adButton.interactable = isVideoAvailable;
 		
@@ -148,7 +148,7 @@ public class AdvertisementManager : MonoBehaviour {
 			payBttn.interactable = true;
 		}
 
-		// Freezes game time every step while the ad option is active.
+		// Freezes game time every frame while the ad option is active.
 		if(isAdOptionActive) Time.timeScale = 0;
 	}
 	
@@ -241,12 +241,14 @@ public class AdvertisementManager : MonoBehaviour {
 		if(currentPayMethod == TYPE_SP){
 			//This option pay by soul points
 			spAmountObj.SetActive(true);
+			goldAmountObj.SetActive(false);
 			currencyImage.sprite = spSprite;
 			currencyCostLabel.text = spReviveCost.ToString(); 
 		}
 		else {
 			//This oprion pay by gold
 			goldAmountObj.SetActive(true);
+			spAmountObj.SetActive(false);
 			currencyImage.sprite = goldSprite;
 			currencyCostLabel.text = goldCost.ToString();
 		}
@@ -282,7 +284,7 @@ public class AdvertisementManager : MonoBehaviour {
 
 		SoundEffects.Instance.PlayItemBuy();
 
-		Invoke("adCallbackSucces", 0.7f);
+		StartCoroutine(paymentDoneWait());
 	}
 
 	/// <summary>
@@ -310,7 +312,13 @@ public class AdvertisementManager : MonoBehaviour {
 		SoundEffects.Instance.PlayItemBuy();
 
 		//Let the player to replay his level
-		Invoke("adCallbackSucces", 0.7f);
+		StartCoroutine(paymentDoneWait());
+	}
+
+	// Waits in real time, so a payment also completes while the ad option holds the game clock at 0.
+	public IEnumerator paymentDoneWait(){
+		yield return new WaitForSecondsRealtime(0.7f);
+		adCallbackSucces();
 	}
 
 	/// <summary>
@@ -337,7 +345,7 @@ public class AdvertisementManager : MonoBehaviour {
 	}
 
 	public IEnumerator noResponceWait(){
-		yield return new WaitForSeconds(0.6f);
+		yield return new WaitForSecondsRealtime(0.6f);
 		hideAdDialog();
 		StartCoroutine(PauseManager.pauseMngr.showResultScreen(0));
 	}
@@ -470,11 +478,13 @@ public class AdvertisementManager : MonoBehaviour {
 	public void ShowVideo(){
 		UnityEngine.Debug.Log("VIDEO REWARDS ----- ShowVideo");
 		
-		// Clears the reference after starting so one ad is never started twice.
+		// Clears the reference after starting so one ad is never started twice, and greys out the ad
+		// button until another video is available.
 		if(rewardedVideoAd != null){
 			UnityEngine.Debug.Log("VIDEO REWARDS ----- ShowVideo no nulo");
 			rewardedVideoAd.Start();
 			rewardedVideoAd = null;
+			isVideoAvailable = false;
 		}
 		else{
 			UnityEngine.Debug.Log("VIDEO REWARDS ----- ShowVideo nulo");

@@ -16,9 +16,10 @@ public class PauseManager : MonoBehaviour {
 		pauseMngr = this;
 	}
 
-	// _type 0 = game over; every type shows the same result canvas.
+	// _type 0 = game over; every type shows the same result canvas. The wait is in real time, so the
+	// results also show while the ad option holds the game clock at 0.
 	public IEnumerator showResultScreen(int _type) {
-		yield return new WaitForSeconds(1f);
+		yield return new WaitForSecondsRealtime(1f);
 		isGamePaused = true;
 		Time.timeScale = 0;
 		resultCanvas.enabled = true;

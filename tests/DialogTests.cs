@@ -29,6 +29,33 @@ public class DialogTests : Play {
 		Assert.Equal(3, LifeManager.lifeMngr.lives);
 		Assert.False(ads.adPopupCanvas.enabled);
 		Assert.False(PauseManager.pauseMngr.gameOverText.enabled);
+
+		for (int i = 0; i < 3; i++) LifeManager.lifeMngr.decreaseLife();
+		Host.step();
+		Assert.False(ads.adButton.interactable);
+	}
+
+	[Fact]
+	public void theDialogWorksWhileTheAdOptionHoldsTheClock() {
+		PlayerPrefs.SetInt(DataManager.SOUL_POINTS, 120);
+		Hero hero = dieInLevel(1);
+		ads.isAdOptionActive = true;
+		ads.leftBttnPos.position = new Vector3(-1, 0, 0);
+		Host.step();
+		Assert.Equal(0, Time.timeScale);
+		ads.setPayMethod(0);
+		Host.step();
+		Assert.Equal(ads.leftBttnPos.position, ads.cursor.position);
+
+		ads.setPayMethod(1);
+		ads.onPayBttnPressed();
+		Host.wait(0.8f);
+		Assert.False(hero.isDead);
+
+		for (int i = 0; i < 3; i++) LifeManager.lifeMngr.decreaseLife();
+		ads.dialogResponce(false);
+		Host.wait(1.7f);
+		Assert.True(PauseManager.pauseMngr.resultCanvas.enabled);
 	}
 
 	[Fact]
