@@ -53,7 +53,7 @@ public class GoldDrop : MonoBehaviour {
         // Scripted drop: the third kill in story level 1 always gives gold, before and regardless
         // of the luck roll.
         if (EnemyCreator.EnemiesKilled == 3 && WarcherGame.currentMode == WarcherGame.STORY_MODE
-            && WarcherGame.currentLevel == WarcherGame.LEVEL_1) {
+            && WarcherGame.currentLevel == WarcherGame.LEVEL_1 && getPooledGoldCoin() != null) {
             //Drop Gold
             GameObject _goldCoin = getPooledGoldCoin();
             _goldCoin.SetActive(true);
@@ -66,21 +66,25 @@ public class GoldDrop : MonoBehaviour {
         // nothing.
         if(Random.Range(1,101) <= 30) { // Drop Scrolls
             GameObject _scoreDrop = getPooledScoreDrop();
+            if (_scoreDrop == null) { return; }
             _scoreDrop.SetActive(true);
             _scoreDrop.transform.position = _position;
         } else if (ComboManager.Instance.comboLevel == 1) { // 2x Combo level
                                                             //Drop Copper
             GameObject _cpCoin = getPooledCopperCoin();
+            if (_cpCoin == null) { return; }
             _cpCoin.SetActive(true);
             _cpCoin.transform.position = _position;
         } else if (ComboManager.Instance.comboLevel == 2) { // 3x Combo Level
                                                             //Drop Silver
             GameObject _silverCoin = getPooledSilverCoin();
+            if (_silverCoin == null) { return; }
             _silverCoin.SetActive(true);
             _silverCoin.transform.position = _position;
         } else if (ComboManager.Instance.comboLevel == 3) { // 4x Combo Level
                                                             //Drop Gold
             GameObject _goldCoin = getPooledGoldCoin();
+            if (_goldCoin == null) { return; }
             _goldCoin.SetActive(true);
             _goldCoin.transform.position = _position;
         }
@@ -95,16 +99,19 @@ public class GoldDrop : MonoBehaviour {
         if (copperCoins > 0) {
             copperCoins--;
             GameObject _cpCoin = getPooledCopperCoin();
+            if (_cpCoin == null) { return; }
             _cpCoin.SetActive(true);
             _cpCoin.transform.position = _position;
         } else if (silverCoins > 0) {
             silverCoins--;
             GameObject _silverCoin = getPooledSilverCoin();
+            if (_silverCoin == null) { return; }
             _silverCoin.SetActive(true);
             _silverCoin.transform.position = _position;
         } else if(goldCoins > 0) {
             goldCoins--;
             GameObject _goldCoin = getPooledGoldCoin();
+            if (_goldCoin == null) { return; }
             _goldCoin.SetActive(true);
             _goldCoin.transform.position = _position;
         }
@@ -113,6 +120,7 @@ public class GoldDrop : MonoBehaviour {
     public void dropTreasureScore(Vector3 _position) {
         _position.z -= 2;
         GameObject _scoreDrop = getPooledTreasureDrop();
+        if (_scoreDrop == null) { return; }
         _scoreDrop.SetActive(true);
         _scoreDrop.transform.position = _position;
     }
@@ -165,6 +173,7 @@ public class GoldDrop : MonoBehaviour {
 
     /// <summary>
     /// Returns the first inactive pooled object; pickups go back to the pool by being deactivated.
+    /// While none is free, the drop that asked for it drops nothing.
     /// </summary>
     public GameObject getPooledCopperCoin() {
 

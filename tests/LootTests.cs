@@ -51,6 +51,15 @@ public class LootTests : Play {
 	}
 
 	[Fact]
+	public void aFullyUsedPoolDropsNothing() {
+		load("Level");
+		SoulStrike.soulStrk.isActive = true;
+		ComboManager.Instance.comboLevel = 1;
+		for (int i = 0; i < 30; i++) drop.dropLoot(Vector2.zero);
+		Assert.Equal(6, shown().Count(n => n == "copperCoin"));
+	}
+
+	[Fact]
 	public void chestsDropCopperSilverGoldThenNothing() {
 		load("Level");
 		for (int i = 0; i < 7; i++) drop.dropGoldChest(new Vector3(1, 2, 0));
