@@ -57,14 +57,16 @@ public class GameCenter : MonoBehaviour {
             return;
         }
 
-        // Asynchronous: unlockedAchList fills in later, so a compareGameCenterAch call right after
-        // may still see it empty. Ids are added again on every call, so duplicates build up.
+        // Asynchronous: unlockedAchList fills in later, so the comparison runs once it has. Only
+        // completed achievements count as unlocked. Ids are added again on every call, so
+        // duplicates build up.
         Social.LoadAchievements((IAchievement[] achievements) => {
             if (achievements.Length > 0) {
                 foreach (IAchievement _ach in achievements) {
-                    unlockedAchList.Add(_ach.id);
+                    if (_ach.completed) unlockedAchList.Add(_ach.id);
                 }
             }
+            compareGameCenterAch();
         });
     }
 
@@ -114,7 +116,6 @@ public class GameCenter : MonoBehaviour {
         }
 
         reportAchievements();
-        compareGameCenterAch();
 
         #region BOSS_RUSH_REPORT
 

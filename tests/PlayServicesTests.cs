@@ -13,6 +13,7 @@ public class PlayServicesTests : Play {
 		PlayerPrefs.SetInt(DataManager.BOSH_RUSH_HUN, 30);
 		PlayerPrefs.SetInt(DataManager.MAX_WAVE, 12);
 		PlayerPrefs.SetInt("CompleteLevel1", 1);
+		LocalPlatform.progress["ANDROID_ACH_ID_COMPLETE_LEVEL_1"] = 50;
 		load("MenuScene");
 		GooglePlayManager play = find<GooglePlayManager>("GooglePlayManager");
 		Assert.False(play.connectToGooglePlayServices());
