@@ -119,6 +119,7 @@ public static class Scenes {
 		GameObject ground = tagged(at(obj("Ground", typeof(BoxCollider2D)), 0, -3), "Ground");
 		ground.layer = LayerMask.NameToLayer("Terrain");
 		ground.GetComponent<BoxCollider2D>().size = new Vector2(40, 1);
+		tagged(at(obj("ArrowHit", typeof(BoxCollider2D)), 0, -3), "ArrowHit");
 		tagged(obj("IngameShop", typeof(IngameShop)), "IngameShop");
 		hero();
 		managers();

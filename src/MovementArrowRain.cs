@@ -7,6 +7,8 @@ public class MovementArrowRain : MonoBehaviour {
     private float speed = 10;
     
     void OnEnable() {//quando o objeto é instanciado ele começa a se mover
+        // A hit on the ground left the body kinematic; it moves and collides again.
+        GetComponent<Rigidbody2D>().isKinematic = false;
         Move();
         // Every enable schedules a deactivation after 2 s, even with dontRemove set.
         StartCoroutine(KillOnAnimationEnd());

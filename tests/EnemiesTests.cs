@@ -114,5 +114,13 @@ public class EnemiesTests : Play {
 		Assert.False(bigFoot.enabled);
 		wait(0.2f);
 		Assert.True(bigFoot.enabled);
+
+		rain.SetActive(true);
+		contact(rain, find("ArrowHit"), "OnCollisionEnter2D");
+		Assert.False(rain.activeSelf);
+		rain.SetActive(true);
+		Vector3 at = rain.transform.position;
+		wait(0.1f);
+		Assert.NotEqual(at, rain.transform.position);
 	}
 }
