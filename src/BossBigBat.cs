@@ -236,7 +236,10 @@ public class BossBigBat : MonoBehaviour {
 	void OnBecameInvisible()
 	{
 		// Leaving the view ends the dive: the bat becomes unhittable again, jumps to the
-		// after-attack point and tweens to a random return point before the next attack.
+		// after-attack point and tweens to a random return point before the next attack. A dead
+		// or idly flying bat is not diving, and its attack loop is not started again.
+		if (isDead || isFlyingIdle)
+			return;
 		canBleed = false;
 		
 		// This position is replaced two lines later by the after-attack point.

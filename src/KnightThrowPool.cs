@@ -45,6 +45,7 @@ public class KnightThrowPool : MonoBehaviour {
     }
 
     void clearList() {
+        foreach (GameObject obj in powerList) Destroy(obj);
         powerList.Clear();
     }
 

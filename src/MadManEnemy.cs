@@ -6,7 +6,7 @@ public class MadManEnemy : MonoBehaviour {
 	public GameObject bird;                 // bird prefab that falls to the ground and makes mad
 
 	private GameObject birdObj;             // instantiated bird that belongs to MadM
-	private Transform initPos;              // init position of boss
+	private Vector3 initPos;                // init position of boss
 	private bool goCrazy;                   // flag that makes boss run all over the place
 	public bool isDead;                    // whether dead or not
 	public bool canDie;
@@ -34,7 +34,7 @@ public class MadManEnemy : MonoBehaviour {
 
 		birdObj = Instantiate (bird) as GameObject;
 		groundDetector = transform.Find ("GroundDetectorMadMan");
-		initPos = transform;
+		initPos = transform.position;
 
 	}
 
@@ -189,7 +189,7 @@ public class MadManEnemy : MonoBehaviour {
 	public void kill()
 	{	
 		gameObject.SetActive (false);
-		transform.position = initPos.position;
+		transform.position = initPos;
 		EnemyCreator.EnemiesDestroyed++;
 	}
 	

@@ -56,8 +56,8 @@ public class UIManagerScript : MonoBehaviour {
     public List<GameObject> canvasMM;
 
     /// <summary>
-    /// Static, so it survives scene loads; onBackPressed branches on these exact strings, so a new
-    /// menu value must be added there too.
+    /// Static, so it survives scene loads until Start shows the start menu again; onBackPressed
+    /// branches on these exact strings, so a new menu value must be added there too.
     /// </summary>
     public static string CurrentMenu = "MainMenu";
 
@@ -68,6 +68,7 @@ public class UIManagerScript : MonoBehaviour {
 
         SettingsCanvas.enabled = false;
         StartButtons.enabled = true;
+        CurrentMenu = "MainMenu";
         ChooseModeButtons.enabled = false;
         VaultButtons.enabled = false;
         LeaveMenu.enabled = false;
