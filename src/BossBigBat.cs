@@ -267,7 +267,7 @@ public class BossBigBat : MonoBehaviour {
 	{
 		for (int i = 0; i < totObjs; i++) 
 		{
-			GameObject obj = (GameObject)Instantiate(objToThrow);
+			GameObject obj = Instantiate(objToThrow);
 			obj.SetActive(false);
 			
 			objList.Add(obj);
@@ -393,7 +393,7 @@ public class BossBigBat : MonoBehaviour {
 	// DROP CHEST OBJECT
 	public void dropChest()
 	{
-		Transform chestObj = (Transform)Instantiate (chest);				
+		Transform chestObj = Instantiate (chest);				
 		chestObj.transform.position = transform.position;
 	}
 	#endregion

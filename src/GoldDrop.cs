@@ -147,25 +147,25 @@ public class GoldDrop : MonoBehaviour {
 
     public void fillList() {
         for (int i = 0; i < totalIndDrops; i++) {
-            GameObject newCop = (GameObject)Instantiate(copperCoin);
+            GameObject newCop = Instantiate(copperCoin);
             newCop.SetActive(false);
             copperList.Add(newCop);
 
-            GameObject newSilver = (GameObject)Instantiate(silverCoin);
+            GameObject newSilver = Instantiate(silverCoin);
             newSilver.SetActive(false);
             silverList.Add(newSilver);
 
-            GameObject newGold = (GameObject)Instantiate(goldCoin);
+            GameObject newGold = Instantiate(goldCoin);
             newGold.SetActive(false);
             goldList.Add(newGold);
 
-            GameObject newScrolls = (GameObject)Instantiate(scoreDrop);
+            GameObject newScrolls = Instantiate(scoreDrop);
             newScrolls.SetActive(false);
             scoreList.Add(newScrolls);
         }
 
         for (int i = 0; i < 18; i++) {
-            GameObject newTreasure= (GameObject)Instantiate(treasureDrop);
+            GameObject newTreasure= Instantiate(treasureDrop);
             newTreasure.SetActive(false);
             treasureList.Add(newTreasure);
         }

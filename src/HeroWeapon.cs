@@ -16,7 +16,7 @@ public class HeroWeapon : MonoBehaviour {
 		Transform[] allTransforms = this.gameObject.GetComponentsInChildren<Transform>();
 		foreach(Transform trans in allTransforms){
 			if(trans.gameObject.tag == "Weapon"){
-				sprFace = trans.gameObject.GetComponent<SpriteRenderer>() as SpriteRenderer;
+				sprFace = trans.gameObject.GetComponent<SpriteRenderer>();
 				break;
 			}
 		}

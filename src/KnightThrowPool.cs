@@ -38,7 +38,7 @@ public class KnightThrowPool : MonoBehaviour {
     void fillList() { //precisa respeitar o tipo da flecha atual
         for (int i = 0; i < totPowers; i++) {
             totPowers = totPowersDef; //inventory
-            GameObject obj = (GameObject)Object.Instantiate(spell);
+            GameObject obj = Instantiate(spell);
             obj.SetActive(false);
             powerList.Add(obj);
         }

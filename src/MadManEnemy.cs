@@ -32,7 +32,7 @@ public class MadManEnemy : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 
-		birdObj = Instantiate (bird) as GameObject;
+		birdObj = Instantiate (bird);
 		groundDetector = transform.Find ("GroundDetectorMadMan");
 		initPos = transform.position;
 

@@ -11,7 +11,7 @@ public class ObjectPool : MonoBehaviour {
 
 	protected void Start() {
 		for (int i = 0; i < totObjs; i++) {
-			GameObject obj = (GameObject)Instantiate(pooledObj);
+			GameObject obj = Instantiate(pooledObj);
 			obj.SetActive(false);
 			objList.Add(obj);
 		}

@@ -36,14 +36,14 @@ public class Teleporter : MonoBehaviour {
 		// Moves 0–1 units left and 0–2 units up or down. Random.Range(0, 101) yields 0–100, so up
 		// is chosen for 50 of 101 values.
 		Vector2 noise = new Vector2 (Random.Range (0.0f, 1.0f), Random.Range (0.0f, 2.0f));
-		Vector2 newPos = (Vector2)transform.position;
+		Vector2 newPos = transform.position;
 		newPos.x -= noise.x;
 		if (Random.Range(0, 101) < 50) {
 			newPos.y += noise.y;
 		} else {
 			newPos.y -= noise.y;
 		}
-		transform.position = (Vector3)newPos;
+		transform.position = newPos;
 	}
 
 }
