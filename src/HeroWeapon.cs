@@ -6,9 +6,6 @@ public class HeroWeapon : MonoBehaviour {
 	public Sprite idle, atk, air;
 	private SpriteRenderer sprFace;
 
-	public HeroWeapon() {
-    }
-
     void Awake () {
 		hero = GetComponent<Hero>();
 		// GetComponentsInChildren includes this object itself. The first object tagged "Weapon"

@@ -14,7 +14,7 @@ public class Knight : MonoBehaviour {
     public float timePassedAfterAtk;
 
     private Transform groundDetector;
-    [HeaderAttribute("Weapon Cooldown")]
+    [Header("Weapon Cooldown")]
     public float cooldown = 0.15f;
     public Animator anim;
 
@@ -71,7 +71,7 @@ public class Knight : MonoBehaviour {
         cmbParticlesL2.GetComponent<ParticleSystem>().Stop();
 
         // On level 1 the weapon id is reset to the default before changeWeapon reads it below.
-        if(WarcherGame.currentLevel == 1) {
+        if(WarcherGame.currentLevel == WarcherGame.LEVEL_1) {
             WarcherGame.currentWeaponId = WarcherGame.WEAPON_DEFA; //coloca weapon defa se comeco o jogo
         }
 

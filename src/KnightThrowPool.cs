@@ -25,7 +25,7 @@ public class KnightThrowPool : MonoBehaviour {
         // Pool size comes from totPowersDef. With the default 5, at most five powers are in flight
         // at once.
         totPowers = totPowersDef;
-        if(WarcherGame.currentLevel == 1) {
+        if(WarcherGame.currentLevel == WarcherGame.LEVEL_1) {
             WarcherGame.currentSpellId = WarcherGame.SPELL_DEFA; //coloca spell defa ser for 1 level
         }
         fillList();
