@@ -121,9 +121,8 @@ public class AchievementManager: MonoBehaviour {
 	/// </summary>
 	public void createAchievement(string _name, string _prop, int _initVal, int _valToUnlock)
 	{
-		System.Collections.Generic.List<string> props = new System.Collections.Generic.List<string>();
-		props.Add("temp");
-		props[0] = _prop;
+		List<string> props = new List<string>();
+		props.Add(_prop);
 		Achieve.Instance.defineProperty(_prop,_initVal,Achieve.ACTIVE_IF_GREATER_THAN,_valToUnlock,null);
 		Achieve.Instance.defineAchievement(_name,props);
 	}

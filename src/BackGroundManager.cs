@@ -20,8 +20,7 @@ public class BackGroundManager : MonoBehaviour {
 		{
 			// Random.Range with ints excludes the upper bound, so this yields 1 to 8, one value
 			// per backdrop below.
-			int rnd = Random.Range(1,9);
-			levelToLoad = rnd;
+			levelToLoad = Random.Range(1,9);
 		}
 		else if(WarcherGame.currentMode == WarcherGame.STORY_MODE || WarcherGame.currentMode == WarcherGame.BOSS_RUSH_MODE)
 			levelToLoad = WarcherGame.currentLevel;

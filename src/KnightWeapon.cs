@@ -86,8 +86,7 @@ public class KnightWeapon : MonoBehaviour {
         // Horizontal weapons set x to attackDistance rather than adding it, so repeated moves stay
         // at one spot. Others rotate 90 degrees per move, clockwise when direction is 0.
         if(isHorizontal) {
-            Vector3 posToMove = new Vector3();
-            posToMove = transform.localPosition;
+            Vector3 posToMove = transform.localPosition;
             posToMove.x = attackDistance;
             transform.localPosition = posToMove;
         } else {
@@ -112,13 +111,10 @@ public class KnightWeapon : MonoBehaviour {
         KnightPowerShooter.shtr.toIdle(); //fim do ataque
 
         if(isHorizontal) {
-            Vector3 rotationToAdd = new Vector3();
-            rotationToAdd = transform.localPosition;
-            rotationToAdd.x = 0;
-            transform.localPosition = rotationToAdd;
+            Vector3 posToMove = transform.localPosition;
+            posToMove.x = 0;
+            transform.localPosition = posToMove;
         } else {
-            Vector3 rotationToAdd = new Vector3();
-            rotationToAdd.z = 0;
             transform.rotation = Quaternion.identity;
         }   
     }
@@ -135,17 +131,17 @@ public class KnightWeapon : MonoBehaviour {
 
     public void setColliderSize() {
         Vector2 pos = new Vector2(0, 0);
-        Vector2 veloc = new Vector2(1, 1);
+        Vector2 size = new Vector2(1, 1);
 
         if(WarcherGame.currentWeaponId == WarcherGame.WEAPON_DEFA) { //defa machado
             pos = new Vector2(0.0f,0.0f);
-            veloc = new Vector2(1f,1f);
+            size = new Vector2(1f,1f);
         } else if(WarcherGame.currentWeaponId == WarcherGame.WEAPON_DEFA) { //defa machado
             pos = new Vector2(0.0f, 0.0f);
-            veloc = new Vector2(1f, 1f);
+            size = new Vector2(1f, 1f);
         }
 
         GetComponent<BoxCollider2D>().offset = pos;
-        GetComponent<BoxCollider2D>().size = veloc;
+        GetComponent<BoxCollider2D>().size = size;
     }
 }
