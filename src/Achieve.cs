@@ -27,8 +27,8 @@ public class Achieve : MonoBehaviour {
 		mAchievements = new Dictionary<string, Achievement>();
 	}
 	
-	public void defineProperty(string theName, int theInitialValue, string theaActivationMode, int theValue, List<string> theTags){
-		mProps.Add(theName, new Property(theName, theInitialValue, theaActivationMode, theValue, theTags));
+	public void defineProperty(string theName, int theInitialValue, string theActivationMode, int theValue, List<string> theTags){
+		mProps.Add(theName, new Property(theName, theInitialValue, theActivationMode, theValue, theTags));
 	}
 	
 	public void defineAchievement(string theName, List<string> theRelatedProps){

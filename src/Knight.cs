@@ -18,7 +18,7 @@ public class Knight : MonoBehaviour {
     public float cooldown = 0.15f;
     public Animator anim;
 
-    private bool shotV;
+    private bool isAttackPrepared;
 
     private bool canShootPower = false;
 
@@ -131,14 +131,14 @@ public class Knight : MonoBehaviour {
     }
 
     /// <summary>
-    /// An attack needs the cooldown to have elapsed, a prepareAttack first (shotV) and an unpaused
-    /// game. It clears shotV, so each prepare allows one attack.
+    /// An attack needs the cooldown to have elapsed, a prepareAttack first (isAttackPrepared) and an
+    /// unpaused game. It clears isAttackPrepared, so each prepare allows one attack.
     /// </summary>
     public void attack() {        
         if(timePassedAfterAtk < cooldown) {
             return;
         }        
-        if(!shotV) {
+        if(!isAttackPrepared) {
             return; //nao ta preparado ainda para atacar
         }
         if(PauseManager.isGamePaused) {
@@ -171,7 +171,7 @@ public class Knight : MonoBehaviour {
         }
 
         SoundEffects.Instance.playKnightAttack();
-        shotV = false;
+        isAttackPrepared = false;
         if(WarcherGame.currentWeaponId == WarcherGame.WEAPON_AXE) {
             weaponAxe.GetComponent<KnightWeapon>().attack();
         } else if(WarcherGame.currentWeaponId == WarcherGame.WEAPON_SPEAR) {
@@ -226,8 +226,8 @@ public class Knight : MonoBehaviour {
         }		
 
 		hero.setAtkPos();
-        // shotV is set only after the weapon is prepared, which arms the next attack.
-        shotV = true;
+        // isAttackPrepared is set only after the weapon is prepared, which arms the next attack.
+        isAttackPrepared = true;
     }
 
     public void changeWeapon() {

@@ -1,14 +1,14 @@
 using UnityEngine;
 
 /// <summary>
-/// One melee weapon. isAttacking true means ready. attack clears it and steps through maxMovements
+/// One melee weapon, ready while canAttack. attack clears it and steps through maxMovements
 /// moves, attackTimer seconds apart, until hideWeapon re-arms it.
 /// </summary>
 public class KnightWeapon : MonoBehaviour {
 
     private Hero hero;
 
-    private bool isAttacking = true;  //atacando é o mesmo que "visivel"
+    private bool canAttack = true;
 
     public Sprite spriteIdle, spriteAttack;
 
@@ -43,8 +43,8 @@ public class KnightWeapon : MonoBehaviour {
             deactivateWeapon();
         }
         // Hides a prepared but unused weapon once the hero is idle again. deactivateWeapon leaves
-        // isAttacking and movements untouched.
-        if(isAttacking && hero.idle && !hero.isPreparing && !hero.isAttacking) {
+        // canAttack and movements untouched.
+        if(canAttack && hero.idle && !hero.isPreparing && !hero.isAttacking) {
             deactivateWeapon();
         }
     }
@@ -52,7 +52,7 @@ public class KnightWeapon : MonoBehaviour {
     public void prepareWeapon() {
         // Ignored mid-swing, so a new prepare cannot reset the sprite or colliders of a running
         // attack.
-        if(!isAttacking) {
+        if(!canAttack) {
             return;
         }
         GetComponent<SpriteRenderer>().enabled = true;
@@ -63,13 +63,13 @@ public class KnightWeapon : MonoBehaviour {
     }
     
     public void attack() {
-        if(!isAttacking) {
+        if(!canAttack) {
             return;
         }
         GetComponent<BoxCollider2D>().enabled = true;
         GetComponent<CircleCollider2D>().enabled = true;
         GetComponent<SpriteRenderer>().sprite = spriteAttack;
-        isAttacking = false;
+        canAttack = false;
         attackAnim();
     }
 
@@ -106,7 +106,7 @@ public class KnightWeapon : MonoBehaviour {
         GetComponent<BoxCollider2D>().enabled = false;
         GetComponent<CircleCollider2D>().enabled = false;
         isAnimEnd = false;
-        isAttacking = true;
+        canAttack = true;
         // Also returns the hero to idle through KnightPowerShooter, which must exist.
         KnightPowerShooter.shtr.toIdle(); //fim do ataque
 
